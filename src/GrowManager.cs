@@ -126,12 +126,12 @@ public class GrowManager : MonoBehaviour
             sumSize = Mathf.Clamp(sumSize, DEFAULT_SIZE, MAX_SIZE);
 
             SetSize(sumSize);
+            growAmount = sumSize - currentSize;
 
             TimeManager.updateLastSaveDate(LAST_SIZE_SAVE_DATE_SAVE_KEY);
         }
 
-        // Returns the raw amount, which can be larger than the growth actually applied near the
-        // cap.
+        // Returns what was actually added, which is less than the raw amount near the cap.
         return growAmount;
     }
 

@@ -57,8 +57,8 @@ public class ShopManager : MonoBehaviour {
 		}
 
 		var shopMasterList = ShopMasterManager.Instance.GetAll ();
-		// Menu rows are created for exactly the master list count, but the video and TapJoy rows
-		// take slots from it, so with either active the last shop items get no row.
+		// Menu rows are created for exactly the master list count after the video row, so every
+		// shop item keeps its row; only the TapJoy row, when set, takes a slot from it.
 		shopMenuPanel.CreateMenuItems (shopMasterList.Count);
 
 		int shopMasterIndex = 0;

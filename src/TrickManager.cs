@@ -52,8 +52,9 @@ public class TrickManager : MonoBehaviour {
 		
 	private bool IsAvailableTrickId(int trickId) {
 		// Tricks open by default need no saved flag; shop purchases set the flag.
-		return TrickMasterManager.Instance.Get (trickId).isDefaultOpen
-		       || PlayerPrefs.GetInt (GetAvailableTrickIdSaveKey (trickId), 0) == 1;
+		return TrickMasterManager.Instance.IsExist (trickId)
+		       && (TrickMasterManager.Instance.Get (trickId).isDefaultOpen
+		       || PlayerPrefs.GetInt (GetAvailableTrickIdSaveKey (trickId), 0) == 1);
 	}
 
 	public void SetTrickIdAvailable(int trickId) {

@@ -1,0 +1,6 @@
+/// <summary>
+/// A row of the item master, held by UserItemData.
+/// </summary>
+public class ItemMaster
+{
+}
