@@ -183,7 +183,7 @@ namespace UnityEngine
         internal static double now;
         internal static string nextScene;
 
-        public static string sceneName { get; private set; }
+        internal static string sceneName;
 
         /// <summary>True while a coroutine waits for a web request.</summary>
         public static bool Busy => coroutines.Any(c => c.routine.Current is WWW www && !www.isDone);

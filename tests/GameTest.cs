@@ -14,7 +14,9 @@ public abstract class GameTest
 {
     static GameTest()
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), $"playerprefs-{Environment.ProcessId}.txt"));
+        string path = Path.Combine(Path.GetTempPath(), $"playerprefs-{Environment.ProcessId}.txt");
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", path);
+        AppDomain.CurrentDomain.ProcessExit += (sender, args) => File.Delete(path);
         CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         Game.Register();
     }
