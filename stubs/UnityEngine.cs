@@ -170,7 +170,8 @@ namespace UnityEngine
                 return true;
             }
 
-            internal bool Waiting => routine.Current is WWW www && !www.isDone || now < wakeAt - 1e-6 || frame == Loop.frame;
+            internal bool WaitsForRequest => routine.Current is WWW www && !www.isDone;
+            internal bool Waiting => WaitsForRequest || now < wakeAt - 1e-6 || frame == Loop.frame;
         }
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -186,7 +187,7 @@ namespace UnityEngine
         internal static string sceneName;
 
         /// <summary>True while a coroutine waits for a web request.</summary>
-        public static bool Busy => coroutines.Any(c => c.routine.Current is WWW www && !www.isDone);
+        public static bool Busy => coroutines.Any(c => c.WaitsForRequest);
 
         public static void Register(string scene, Action build) => scenes[scene] = build;
 
