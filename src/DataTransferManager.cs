@@ -42,7 +42,7 @@ public class DataTransferManager : MonoBehaviour
         Dialog.ShowSelectDialog(dialogText, (dialogResult)=> {
             if (dialogResult)
             {
-                string saeveURL = "http://notice.example/dataTransfer_add?appid=shibainu&osname=android&version=2.6";
+                string saeveURL = "https://notice.example/dataTransfer_add?appid=shibainu&osname=android&version=2.6";
                 saeveURL += "&name="+WWW.EscapeURL(FindObjectOfType<Player>().GetPlayerName());
                 // The user id is created on first use and reused, so repeated saves send the same
                 // id.
@@ -80,7 +80,7 @@ public class DataTransferManager : MonoBehaviour
         
         bool isLangJa = Application.systemLanguage == SystemLanguage.Japanese;
         
-        string saeveURL = "http://notice.example/dataTransfer_get?appid=shibainu&osname=android&version=2.6";
+        string saeveURL = "https://notice.example/dataTransfer_get?appid=shibainu&osname=android&version=2.6";
         // The code is escaped because it is free user text placed in a query string.
         saeveURL += "&code="+WWW.EscapeURL(code);
         

@@ -32,7 +32,7 @@ public class Define : MonoBehaviour
 
     //サーバー送信定義
     public const string OS_NAME = "android";
-    public const string SERVER_NOTICE_ROOT_URL = "http://notice.example/";
+    public const string SERVER_NOTICE_ROOT_URL = "https://notice.example/";
     /// <summary>
     /// Builds the shared query string, for example
     /// "?appid=shibainu&amp;osname=android&amp;version=2.6", which the URLs below append after

@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine's services (UnityEngine): the application and its scenes, saved
 // settings (PlayerPrefs, in a plain text file named by the PLAYERPREFS_FILE environment variable),
-// resources, web requests (WWW, through the machine's proxy setting), and sound and animation,
+// resources, web requests (WWW; the WWW_CONNECT_TO environment variable, ip:port, takes every
+// connection there, while the URL's host still names the server for TLS), and sound and animation,
 // which have no device or renderer here and print one line each.
 using System;
 using System.Collections.Generic;
@@ -8,7 +9,9 @@ using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Text.Json;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -73,7 +76,7 @@ namespace UnityEngine
         {
             try
             {
-                using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+                using var client = new HttpClient(new SocketsHttpHandler { UseProxy = false, ConnectCallback = Connect }) { Timeout = TimeSpan.FromSeconds(10) };
                 using var response = await client.GetAsync(url);
                 string body = await response.Content.ReadAsStringAsync();
                 return (body, response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase);
@@ -82,6 +85,15 @@ namespace UnityEngine
             {
                 return (string.Empty, e.Message);
             }
+        }
+
+        static async ValueTask<Stream> Connect(SocketsHttpConnectionContext context, CancellationToken token)
+        {
+            string connectTo = Environment.GetEnvironmentVariable("WWW_CONNECT_TO");
+            EndPoint endPoint = connectTo == null ? context.DnsEndPoint : IPEndPoint.Parse(connectTo);
+            var socket = new Socket(SocketType.Stream, ProtocolType.Tcp) { NoDelay = true };
+            await socket.ConnectAsync(endPoint, token);
+            return new NetworkStream(socket, true);
         }
 
         public bool isDone => request.IsCompleted;

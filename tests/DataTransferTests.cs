@@ -2,8 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -11,7 +11,7 @@ using Xunit;
 /// <summary>Starts the server's stand-in on a loopback port of its own.</summary>
 public sealed class NoticeServerFixture : IDisposable
 {
-    public readonly string url = "http://127.0.0.1:" + FreePort();
+    public readonly string url = "https://127.0.0.1:" + FreePort();
     readonly Process server;
 
     public NoticeServerFixture()
@@ -24,6 +24,7 @@ public sealed class NoticeServerFixture : IDisposable
             try
             {
                 using var client = new TcpClient("127.0.0.1", new Uri(url).Port);
+                setenv("SSL_CERT_FILE", Path.Combine(AppContext.BaseDirectory, "notice.example.crt"), 1);
                 return;
             }
             catch (SocketException) when (tries < 200)
@@ -32,6 +33,10 @@ public sealed class NoticeServerFixture : IDisposable
             }
         }
     }
+
+    /// <summary>Sets the variable where TLS reads it, in the process's own environment.</summary>
+    [DllImport("libc")]
+    static extern int setenv(string name, string value, int overwrite);
 
     public static int FreePort()
     {
@@ -49,10 +54,10 @@ public class DataTransferTests : GameTest, IClassFixture<NoticeServerFixture>
 {
     public DataTransferTests(NoticeServerFixture server)
     {
-        HttpClient.DefaultProxy = new WebProxy(server.url);
+        Environment.SetEnvironmentVariable("WWW_CONNECT_TO", new Uri(server.url).Authority);
     }
 
-    static void PointAtNoServer() => HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + NoticeServerFixture.FreePort());
+    static void PointAtNoServer() => Environment.SetEnvironmentVariable("WWW_CONNECT_TO", "127.0.0.1:" + NoticeServerFixture.FreePort());
 
     static string SaveData()
     {
