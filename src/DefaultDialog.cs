@@ -24,6 +24,7 @@ public class DefaultDialog : MonoBehaviour
     }
     private System.Action<int> buttonClickCallback;
     private List<GameObject> buttonObjList = new List<GameObject>();
+    private bool isClosing;
 
 
     public void SetData(string title, string body, List<string> buttonTitleList)
@@ -70,6 +71,12 @@ public class DefaultDialog : MonoBehaviour
     /// </summary>
     public void OnButtonClick(int buttonNo = 0)
     {
+        // A tap while the dialog is already closing is ignored, so the callback runs once.
+        if (isClosing)
+        {
+            return;
+        }
+        isClosing = true;
         utScale.Play(uTools.PlayDirection.Reverse);
         // Waits for the closing tween so the callback and destroy happen after the animation
         // finishes.

@@ -80,10 +80,13 @@ public class FoodManager : MonoBehaviour
 
         foodObj.name = "food";
         foodObj.transform.localScale = player.transform.localScale;
-        // Food is tracked only after 0.3 s, so food eaten or cleared before then is never added to
-        // or removed from the list.
+        // Food is tracked only after 0.3 s, and only if it was not eaten before then; food cleared
+        // before then is not removed from the scene.
         InstantTimer.Instance.Wait(0.3f, ()=>{
-            this.AddCurrentFood(foodObj);
+            if (foodObj != null)
+            {
+                this.AddCurrentFood(foodObj);
+            }
         });
     }
 
@@ -192,6 +195,8 @@ public class FoodManager : MonoBehaviour
             // Saving only on change keeps the timestamp from moving while less than 1% has
             // decayed, so that time still counts later.
             _setSavedHungryParam(currentHungryParam);
+            // The clock keeps the part of a percent not counted yet, so that time still counts later.
+            TimeManager.updateLastSaveDate(lastHungryParamUpdateDateSaveKey, diffSec % (_getDeathHungrySeconds() / 100));
         }
 
         return currentHungryParam;

@@ -95,6 +95,8 @@ public class StressManager : MonoBehaviour {
 		// built up.
 		if (stressParam != savedParam) {
 			_setSavedStressParam(stressParam);
+			// The clock keeps the part of a percent not counted yet, so that time still counts later.
+			TimeManager.updateLastSaveDate (lastStressParamUpdateDateSaveKey, passedSec % (_getDeathStressSeconds() / 100));
 		}
 		return stressParam;
 	}

@@ -10,9 +10,12 @@ public static class TimeManager
     public const int ONE_DAY_SECONDS = 60 * 60 * 24;
     private const string DATE_FORMAT = "yyyy/MM/dd HH:mm:ss";
 
-    public static void updateLastSaveDate(string key)
+    /// <summary>
+    /// Saves now, less keptSec: seconds that have passed but are not counted yet.
+    /// </summary>
+    public static void updateLastSaveDate(string key, double keptSec = 0)
     {
-        PlayerPrefs.SetString(key, DateTime.Now.ToString(DATE_FORMAT, CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString(key, DateTime.Now.AddSeconds(-keptSec).ToString(DATE_FORMAT, CultureInfo.InvariantCulture));
     }
 
     public static double getPassedSecFromLastSaveDate(string key)
