@@ -33,7 +33,7 @@ public class CareTests : GameTest
     public void HungerFallsBy100OverFourDaysAndTurnsRedAt50()
     {
         PlayerPrefs.SetInt("hungryParam", 100);
-        SaveDate("lastHungryParamUpdateDate", TimeSpan.FromDays(2));
+        TimeManager.updateLastSaveDate("lastHungryParamUpdateDate", TimeManager.ONE_DAY_SECONDS * 2);
         StartDefault();
         Assert.Equal("50%", Text("HungerText"));
         Assert.Equal(Color.red, Find<FoodManager>().foodText.color);
@@ -47,7 +47,7 @@ public class CareTests : GameTest
     public void StressRisesBy100OverSevenDaysTurnsRedAt50AndClears()
     {
         PlayerPrefs.SetInt("stressParam", 0);
-        SaveDate("lastStressParamUpdateDate", TimeSpan.FromDays(3.5));
+        TimeManager.updateLastSaveDate("lastStressParamUpdateDate", TimeManager.ONE_DAY_SECONDS * 3.5);
         StartDefault();
         var stressManager = Find<StressManager>();
         Assert.Equal("50%", Text("StressText"));
@@ -62,7 +62,7 @@ public class CareTests : GameTest
     public void AYearOfGrowthIsCappedAt3000AndTheDialogTellsOnlyWhatWasAdded()
     {
         PlayerPrefs.SetInt("SIZE_SAVE_KEY", 2990);
-        SaveDate("LAST_SIZE_SAVE_DATE_SAVE_KEY", TimeSpan.FromDays(365));
+        TimeManager.updateLastSaveDate("LAST_SIZE_SAVE_DATE_SAVE_KEY", TimeManager.ONE_DAY_SECONDS * 365);
         StartDefault();
         Assert.Equal("3000克", Text("SizeText"));
         Assert.Contains("在不经意间\n10克\n体重增加！", Screen());
@@ -77,7 +77,7 @@ public class CareTests : GameTest
         PlayerPrefs.SetInt("hungryParam", hunger);
         PlayerPrefs.SetInt("stressParam", stress);
         PlayerPrefs.SetInt("SIZE_SAVE_KEY", 2000);
-        SaveDate("LAST_SIZE_SAVE_DATE_SAVE_KEY", TimeSpan.FromDays(days));
+        TimeManager.updateLastSaveDate("LAST_SIZE_SAVE_DATE_SAVE_KEY", TimeManager.ONE_DAY_SECONDS * days);
         StartDefault();
         Assert.Equal(size, Text("SizeText"));
         Assert.Equal(size == "1750克", Screen().Contains("250克体重减少"));

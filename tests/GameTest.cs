@@ -45,9 +45,4 @@ public abstract class GameTest
         Object.FindObjectsOfType<Button>().Last(button => button.gameObject.GetComponentInChildren<Text>()?.text == label).Click();
         Game.Run(seconds);
     }
-
-    protected static void SaveDate(string key, TimeSpan ago)
-    {
-        PlayerPrefs.SetString(key, (DateTime.Now - ago).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
-    }
 }
