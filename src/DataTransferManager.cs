@@ -42,14 +42,14 @@ public class DataTransferManager : MonoBehaviour
         Dialog.ShowSelectDialog(dialogText, (dialogResult)=> {
             if (dialogResult)
             {
-                string saeveURL = "https://notice.example/dataTransfer_add?appid=shibainu&osname=android&version=2.6";
-                saeveURL += "&name="+WWW.EscapeURL(FindObjectOfType<Player>().GetPlayerName());
+                string requestURL = "https://notice.example/dataTransfer_add?appid=shibainu&osname=android&version=2.6";
+                requestURL += "&name="+WWW.EscapeURL(FindObjectOfType<Player>().GetPlayerName());
                 // The user id is created on first use and reused, so repeated saves send the same
                 // id.
-                saeveURL += "&user_id="+GetUserId();
+                requestURL += "&user_id="+GetUserId();
                 
-                Debug.Log(saeveURL);
-                StartCoroutine(GetJson(saeveURL, (string resultText)=>{
+                Debug.Log(requestURL);
+                StartCoroutine(GetJson(requestURL, (string resultText)=>{
                     // GetJson passes an empty string for both network errors and non-JSON replies,
                     // so both take the error branch.
                     if (resultText != string.Empty)
@@ -80,11 +80,11 @@ public class DataTransferManager : MonoBehaviour
         
         bool isLangJa = Application.systemLanguage == SystemLanguage.Japanese;
         
-        string saeveURL = "https://notice.example/dataTransfer_get?appid=shibainu&osname=android&version=2.6";
+        string requestURL = "https://notice.example/dataTransfer_get?appid=shibainu&osname=android&version=2.6";
         // The code is escaped because it is free user text placed in a query string.
-        saeveURL += "&code="+WWW.EscapeURL(code);
+        requestURL += "&code="+WWW.EscapeURL(code);
         
-        StartCoroutine(GetJson(saeveURL, (string resultText)=>{
+        StartCoroutine(GetJson(requestURL, (string resultText)=>{
             if (resultText != string.Empty)
             {
                 DataTransferGetResult resultData = JsonMapper.ToObject<DataTransferGetResult>(resultText);

@@ -13,13 +13,13 @@ public class Define : MonoBehaviour
     public const string IOS_STORE_ID = "YOUR_IOS_STORE_ID";
 
     //ゲーム初期定義
-    public const string DEFAULA_PLAYE_NAME = "柴犬";
+    public const string DEFAULT_PLAYER_NAME = "柴犬";
     public const string APP_TITLE = "养育柴犬";
     public const string CURRENCY = "pt";
 
     //広告定義
     public const string UNITYADS_ID = "YOUR_UNITY_ADS_GAME_ID";
-    public const string IMOBILE_PERTNER_ID = "YOUR_IMOBILE_PARTNER_ID";
+    public const string IMOBILE_PARTNER_ID = "YOUR_IMOBILE_PARTNER_ID";
     public const string IMOBILE_MEDIA_ID = "YOUR_IMOBILE_MEDIA_ID";
     public const string IMOBILE_DIALOG_SPOT_ID = "YOUR_IMOBILE_DIALOG_SPOT_ID";
     public const string MAIO_ID = "YOUR_MAIO_MEDIA_ID";
@@ -38,14 +38,14 @@ public class Define : MonoBehaviour
     /// "?appid=shibainu&amp;osname=android&amp;version=2.6", which the URLs below append after
     /// their path.
     /// </summary>
-    public const string DEFAULT_SERVAER_PARAM = "?appid="+ APP_ID +"&osname=" + OS_NAME + "&version=" + BUNDLE_VERSION;
+    public const string DEFAULT_SERVER_PARAM = "?appid="+ APP_ID +"&osname=" + OS_NAME + "&version=" + BUNDLE_VERSION;
     /// <summary>
     /// The notice URL has no path, so the query string follows the root slash directly.
     /// </summary>
-    public const string SERVER_NOTICE_URL = SERVER_NOTICE_ROOT_URL + DEFAULT_SERVAER_PARAM;
-    public const string SERVER_ADTYPE_URL = SERVER_NOTICE_ROOT_URL + "adType_index" + DEFAULT_SERVAER_PARAM;
-    public const string DATA_TRANSFER_GET_URL = SERVER_NOTICE_ROOT_URL + "dataTransfer_get" + DEFAULT_SERVAER_PARAM;
-    public const string DATA_TRANSFER_ADD_URL = SERVER_NOTICE_ROOT_URL + "dataTransfer_add" + DEFAULT_SERVAER_PARAM;
+    public const string SERVER_NOTICE_URL = SERVER_NOTICE_ROOT_URL + DEFAULT_SERVER_PARAM;
+    public const string SERVER_ADTYPE_URL = SERVER_NOTICE_ROOT_URL + "adType_index" + DEFAULT_SERVER_PARAM;
+    public const string DATA_TRANSFER_GET_URL = SERVER_NOTICE_ROOT_URL + "dataTransfer_get" + DEFAULT_SERVER_PARAM;
+    public const string DATA_TRANSFER_ADD_URL = SERVER_NOTICE_ROOT_URL + "dataTransfer_add" + DEFAULT_SERVER_PARAM;
 
     //ボタン定義
     public const string OTHER_APPS_URL = "https://www.publisher.example/";

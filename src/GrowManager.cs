@@ -159,10 +159,10 @@ public class GrowManager : MonoBehaviour
         }
 
         //初期サイズを超えた分のlosePer%減少
-        int currentSizeSec = currentSize - DEFAULT_SIZE;
+        int overDefaultSize = currentSize - DEFAULT_SIZE;
 
         // Example: at 2000 g and 25%, loses 1000 * 25 / 100 = 250 g, giving 1750.
-        int downSize = currentSizeSec * losePer / 100;
+        int downSize = overDefaultSize * losePer / 100;
 
         if (downSize > 0)
         {

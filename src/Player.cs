@@ -67,7 +67,7 @@ public class Player : MonoBehaviour
 
     public string GetPlayerName()
     {
-        return PlayerPrefs.GetString(PLAYER_NAME_SAVE_KEY, Define.DEFAULA_PLAYE_NAME);
+        return PlayerPrefs.GetString(PLAYER_NAME_SAVE_KEY, Define.DEFAULT_PLAYER_NAME);
     }
 
     public void SetPlayerName(string playerName)

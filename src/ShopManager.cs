@@ -199,13 +199,13 @@ public class ShopManager : MonoBehaviour {
 				var buttonManager = FindObjectOfType<ButtonManager>();
 				// Menu unlocks are keyed by the type string itself, "menu_name" or "menu_watch",
 				// not by typeId.
-				buttonManager.SetAvilableMenu(shopMaster.type);
+				buttonManager.SetAvailableMenu(shopMaster.type);
 
 				buyMessageSub = "名字变更开启。\n可以去菜单页面确认。";
 				break;
 			case "menu_watch":
 				var buttonManager2 = FindObjectOfType<ButtonManager>();
-				buttonManager2.SetAvilableMenu(shopMaster.type);
+				buttonManager2.SetAvailableMenu(shopMaster.type);
 
 				buyMessageSub = "鉴赏模式开启。\n可以去菜单页面确认。";
 				break;
@@ -241,8 +241,8 @@ public class ShopManager : MonoBehaviour {
 	}
 
 	private bool IsDoneFirstVideo() {
-		int shopPurchaseStateInt = PlayerPrefs.GetInt (FIRST_VIDEO_DONE_SAVE_KEY, 0);
-		return shopPurchaseStateInt == 1;
+		int firstVideoDoneInt = PlayerPrefs.GetInt (FIRST_VIDEO_DONE_SAVE_KEY, 0);
+		return firstVideoDoneInt == 1;
 	}
 
 	private void SetFirstVideoDone() {
