@@ -42,7 +42,7 @@ public class DataTransferManager : MonoBehaviour
         Dialog.ShowSelectDialog(dialogText, (dialogResult)=> {
             if (dialogResult)
             {
-                string requestURL = "https://notice.example/dataTransfer_add?appid=shibainu&osname=android&version=2.6";
+                string requestURL = Define.DATA_TRANSFER_ADD_URL;
                 requestURL += "&name="+WWW.EscapeURL(FindObjectOfType<Player>().GetPlayerName());
                 // The user id is created on first use and reused, so repeated saves send the same
                 // id.
@@ -80,7 +80,7 @@ public class DataTransferManager : MonoBehaviour
         
         bool isLangJa = Application.systemLanguage == SystemLanguage.Japanese;
         
-        string requestURL = "https://notice.example/dataTransfer_get?appid=shibainu&osname=android&version=2.6";
+        string requestURL = Define.DATA_TRANSFER_GET_URL;
         // The code is escaped because it is free user text placed in a query string.
         requestURL += "&code="+WWW.EscapeURL(code);
         
@@ -94,7 +94,7 @@ public class DataTransferManager : MonoBehaviour
                 // rest of the game loads.
                 FindObjectOfType<Player>().SetPlayerName(resultData.name);
                 
-                DialogManager.Instance.SetLabel("OK", "取消", "关闭");
+                DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
                 DialogManager.Instance.ShowSubmitDialog(isLangJa ? "输入号码成功，将进行数据恢复。" : "Your data was successfully restored.", (bool dialogResult) => {
                     // Runs on any button choice, since the callback ignores the result.
                     Application.LoadLevel(Application.loadedLevelName);

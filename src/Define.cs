@@ -4,10 +4,6 @@ public class Define : MonoBehaviour
 {
     //環境定義
     public const bool DEBUG_MODE = false;
-    /// <summary>
-    /// The data transfer URLs elsewhere repeat "shibainu", "android" and "2.6" as literals, so
-    /// changing these values here does not reach them.
-    /// </summary>
     public const string BUNDLE_VERSION = "2.6";
     public const string APP_ID = "shibainu";
     public const string IOS_STORE_ID = "YOUR_IOS_STORE_ID";

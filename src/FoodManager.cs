@@ -210,7 +210,7 @@ public class FoodManager : MonoBehaviour
     private double _getDeathHungrySeconds()
     {
         //食事パラメータが100から0になるまでの秒数（4日）
-        var deathSec = 1 * 60 * 60 * 24 * 4;
+        var deathSec = TimeManager.ONE_DAY_SECONDS * 4;
 
         return deathSec;
     }

@@ -116,7 +116,7 @@ public class GrowManager : MonoBehaviour
         double passedSec = TimeManager.getPassedSecFromLastSaveDate(LAST_SIZE_SAVE_DATE_SAVE_KEY);
 
         //2000/1年間で成長
-        int growAmount = (int)(passedSec / (1 * 60 * 60 * 24 * 365) * 2000);
+        int growAmount = (int)(passedSec / (TimeManager.ONE_DAY_SECONDS * 365) * 2000);
 
         if (growAmount > 0)
         {
@@ -153,7 +153,7 @@ public class GrowManager : MonoBehaviour
         double passedSec = TimeManager.getPassedSecFromLastSaveDate(LAST_SIZE_SAVE_DATE_SAVE_KEY);
 
         //何もされないで1日経ってたらだめ
-        if (passedSec < 1 * 60 * 60 * 24)
+        if (passedSec < TimeManager.ONE_DAY_SECONDS)
         {
             return 0;
         }
@@ -183,7 +183,7 @@ public class GrowManager : MonoBehaviour
     {
         //スケールは0.5から1.0の間で変化する
         float rate = (float)(size - DEFAULT_SIZE) / (float)(MAX_SIZE - DEFAULT_SIZE);
-        float playerScale = 0.5f + rate * 0.5f;
+        float playerScale = DEFAULT_SCALE + rate * (MAX_SCALE - DEFAULT_SCALE);
 
         return playerScale;
     }

@@ -92,7 +92,7 @@ public class ShopManager : MonoBehaviour {
 					// purchase one-time.
 					itemContainer.button.interactable = false;
 				} else {
-					itemContainer.subText.text = shopMasterList [shopMasterIndex].price.ToString () + "pt";
+					itemContainer.subText.text = shopMasterList [shopMasterIndex].price.ToString () + Define.CURRENCY;
 				}
 				// 新着フラグＯＦＦ
 				itemContainer.newImageObj.SetActive (false);
@@ -220,7 +220,7 @@ public class ShopManager : MonoBehaviour {
 
 	public void UpdatePointText() {
 		// お金表示を更新する
-		shopMenuPanel.subText.text = GameMoney.Get().ToString() + "pt";
+		shopMenuPanel.subText.text = GameMoney.Get().ToString() + Define.CURRENCY;
 	}
 
 	public bool GetShopPurchaseState(int shopId) {
