@@ -109,8 +109,7 @@ public class DataTransferManager : MonoBehaviour
     
     private IEnumerator GetJson(string url, System.Action<string> callback)
     {
-        string serverNoticeUrl = url;
-        WWW  www =  new WWW (serverNoticeUrl);
+        WWW www = new WWW(url);
         yield return www;
 
         // Checks only the outer brackets, not full JSON validity, so a malformed body can still

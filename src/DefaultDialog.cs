@@ -19,7 +19,7 @@ public class DefaultDialog : MonoBehaviour
     public static DefaultDialog createInstance()
     {
         var prefab = (GameObject)Resources.Load(prefabPath);
-        GameObject instanceObj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject instanceObj = GameObject.Instantiate(prefab);
         return instanceObj.GetComponent<DefaultDialog>();
     }
     private System.Action<int> buttonClickCallback;

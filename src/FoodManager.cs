@@ -70,7 +70,7 @@ public class FoodManager : MonoBehaviour
     public void PostFood()
     {
         Vector2 pos = new Vector2(Random.Range(-2.7f, 2.7f), 6f);
-        GameObject foodObj = Instantiate(foodPrefab, pos, this.transform.rotation) as GameObject;
+        GameObject foodObj = Instantiate(foodPrefab, pos, this.transform.rotation);
 
         iTween.MoveTo(foodObj, iTween.Hash("y", Random.Range(-3.4f, 2.4f)
                                            , "easeType", "easeOutBounce"
@@ -154,13 +154,12 @@ public class FoodManager : MonoBehaviour
 
     private int _getSavedHungryParam()
     {
-        int saveData = PlayerPrefs.GetInt(hungryParamSaveKey, 70);
-        return saveData;
+        return PlayerPrefs.GetInt(hungryParamSaveKey, 70);
     }
 
     private void _setSavedHungryParam(int num)
     {
-        num = (int)Mathf.Clamp((float)num, 0f, 100f);
+        num = Mathf.Clamp(num, 0, 100);
         PlayerPrefs.SetInt(hungryParamSaveKey, num);
         // Every save resets the decay clock, so elapsed time is never counted twice.
         _updateLastHungryParamUpdateDateString();
@@ -210,9 +209,7 @@ public class FoodManager : MonoBehaviour
     private double _getDeathHungrySeconds()
     {
         //食事パラメータが100から0になるまでの秒数（4日）
-        var deathSec = TimeManager.ONE_DAY_SECONDS * 4;
-
-        return deathSec;
+        return TimeManager.ONE_DAY_SECONDS * 4;
     }
 
 
@@ -226,9 +223,7 @@ public class FoodManager : MonoBehaviour
 
         // Example: at 60 now and per 50, gives 345600 / 100 * 10 = 34560 s, about 9.6 h. This is
         // negative once already below per.
-        double hungryNoticeSeconds = _getDeathHungrySeconds() / 100 * diffPer;
-
-        return hungryNoticeSeconds;
+        return _getDeathHungrySeconds() / 100 * diffPer;
     }
 
     public void Initialize()

@@ -182,16 +182,13 @@ public class GrowManager : MonoBehaviour
     private float GetScaleFromSize(int size)
     {
         //スケールは0.5から1.0の間で変化する
-        float rate = (float)(size - DEFAULT_SIZE) / (float)(MAX_SIZE - DEFAULT_SIZE);
-        float playerScale = DEFAULT_SCALE + rate * (MAX_SCALE - DEFAULT_SCALE);
-
-        return playerScale;
+        float rate = (float)(size - DEFAULT_SIZE) / (MAX_SIZE - DEFAULT_SIZE);
+        return DEFAULT_SCALE + rate * (MAX_SCALE - DEFAULT_SCALE);
     }
 
     private int GetSize()
     {
-        int savedSize = PlayerPrefs.GetInt(SIZE_SAVE_KEY, DEFAULT_SIZE);
-        return savedSize;
+        return PlayerPrefs.GetInt(SIZE_SAVE_KEY, DEFAULT_SIZE);
     }
 
     private void SetSize(int size)

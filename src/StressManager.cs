@@ -69,7 +69,7 @@ public class StressManager : MonoBehaviour {
 	}
 
 	void _setSavedStressParam(int num) {
-		var newNum = (int)Mathf.Clamp (num, 0, 100);
+		var newNum = Mathf.Clamp (num, 0, 100);
 		PlayerPrefs.SetInt(stressParamSaveKey, newNum);
 		// Each save also resets the timestamp, so elapsed time is counted only from the last
 		// stored value.
@@ -90,7 +90,7 @@ public class StressManager : MonoBehaviour {
 		// Elapsed time is a fraction of a week scaled to 100, e.g. 3.5 days adds 50; the int cast
 		// drops partial percents until the next save.
 		var stressParam = savedParam + (int)(passedSec / _getDeathStressSeconds() * 100);
-		stressParam = (int)Mathf.Clamp (stressParam, 0, 100);
+		stressParam = Mathf.Clamp (stressParam, 0, 100);
 		// Saving only on change keeps the timestamp from moving forward while less than 1% has
 		// built up.
 		if (stressParam != savedParam) {
@@ -103,8 +103,7 @@ public class StressManager : MonoBehaviour {
 
 	double _getDeathStressSeconds() {
 		double SCALE = 1.0f;
-		double deathStressSeconds = TimeManager.ONE_DAY_SECONDS * 7 * SCALE;
-		return deathStressSeconds; 
+		return TimeManager.ONE_DAY_SECONDS * 7 * SCALE;
 	}
 
 	// パブリック
@@ -115,8 +114,7 @@ public class StressManager : MonoBehaviour {
 		int addParamPer = per - stressParam;
 		// One percent equals 6048 seconds; e.g. at 40 asking for 50 gives 60480 seconds. The
 		// result is negative if the target is already passed.
-		double addNoticeSec = (_getDeathStressSeconds() / 100f) * addParamPer;
-		return addNoticeSec;
+		return (_getDeathStressSeconds() / 100f) * addParamPer;
 	}
 
 	// 初期化
