@@ -46,7 +46,7 @@ public class FoodManager : MonoBehaviour
         }
     }
 
-    //オートが外から強制的に食事テキストを更新できる関数
+    //外から強制的に食事テキストを更新できる関数
     public void updateFoodText()
     {
         _updateFoodText();
@@ -91,7 +91,7 @@ public class FoodManager : MonoBehaviour
     }
 
     /// <summary>
-    /// あとで自動削除用のリストに被食物を標準積みする
+    /// あとで自動削除用のリストに食べ物を追加する
     /// </summary>
     /// <param name="foodObj">Food object.</param>
     private void AddCurrentFood(GameObject foodObj)
